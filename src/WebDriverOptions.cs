@@ -25,7 +25,7 @@ namespace TorteVel.WebDriver
             if (SettingsStatic.HeadlessState)
             {
                 // The plain "no-sandbox" and "headless" entries carry no leading dashes.
-                options.AddArguments(new List<string>() { "--silent-launch", "--no-startup-window", "no-sandbox", "headless" });
+                options.AddArguments(new List<string>() { "no-sandbox", "headless" });
             }
             else
             {
@@ -53,7 +53,7 @@ namespace TorteVel.WebDriver
             options.UseChromium = true;
             if (SettingsStatic.HeadlessState)
             {
-                options.AddArguments(new string[] { "headless", "--silent-launch", "--no-startup-window", "no-sandbox" });
+                options.AddArguments(new string[] { "headless", "no-sandbox" });
             }
             return options;
         }
