@@ -170,8 +170,9 @@ namespace TorteVel.WebDriver
                     return true;
                 }
             }
-            catch
+            catch (Exception exception)
             {
+                ExceptionHandled?.Invoke(this, new WebDriverOperationsEventArgs { webElement = dropdown.WrappedElement, ExceptionMessage = exception.Message });
                 return false;
             }
         }
@@ -224,8 +225,9 @@ namespace TorteVel.WebDriver
                 webElement.Click();
                 return true;
             }
-            catch
+            catch (Exception exception)
             {
+                ExceptionHandled?.Invoke(this, new WebDriverOperationsEventArgs { webElement = webElement, ExceptionMessage = exception.Message });
                 return false;
             }
         }

@@ -126,5 +126,23 @@ namespace TorteVel.WebDriver.Tests
         {
             Assert.Matches(@"^\d+\.\d+\.\d+\.\d+ ", operations.getVersion());
         }
+
+        [Fact]
+        public void ExceptionHandled_IsRaisedWhenAnOperationSwallowsAnError()
+        {
+            var watched = new WebDriverOperations(WebDriverApplication.Chrome);
+            var raised = new List<WebDriverOperationsEventArgs>();
+            watched.ExceptionHandled += (source, args) => raised.Add(args);
+            var hidden = watched.GetElement("//button[@id='hidden']");
+
+            Assert.False(watched.ClickElement(hidden));
+            Assert.Single(raised);
+            Assert.Equal(hidden, raised[0].webElement);
+            Assert.False(string.IsNullOrEmpty(raised[0].ExceptionMessage));
+
+            Assert.False(watched.SetDropdownValue("//select[@id='color']", "blue"));
+            Assert.Equal(2, raised.Count);
+            Assert.Equal("color", raised[1].webElement.GetAttribute("id"));
+        }
     }
 }
