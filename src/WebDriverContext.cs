@@ -8,7 +8,7 @@ namespace TorteVel.WebDriver
 
     /// <summary>
     /// Lazily created single browser session shared by the whole process; the browser type is read
-    /// once, on first access to Instance.
+    /// when Instance starts it, on first access or after Release.
     /// </summary>
     public sealed class WebDriverContext
     {
@@ -68,7 +68,18 @@ namespace TorteVel.WebDriver
         }
 
         /// <summary>
-        /// Null until Instance has been read once.
+        /// Drops the quit session, so the next read of Instance starts a new browser.
+        /// </summary>
+        internal static void Release()
+        {
+            lock (padlock)
+            {
+                instance = null;
+            }
+        }
+
+        /// <summary>
+        /// Null until Instance has been read once, and again after Release.
         /// </summary>
         public IWebDriver GetWebDriver
         {

@@ -35,23 +35,20 @@ namespace TorteVel.WebDriver
             // Close shuts the current window, then Quit ends the session and driver process.
             webDriverContext.GetWebDriver.Close();
             webDriverContext.GetWebDriver.Quit();
+            WebDriverContext.Release();
         }
 
         /// <summary>
-        /// Loops without delay until the element is shown and enabled, so it never returns false.
+        /// True when the element is shown and enabled.
         /// </summary>
         public bool ElementIsInteractable(IWebElement webElement)
         {
-            while (true)
-            {
-                if (webElement != null && webElement.Displayed && webElement.Enabled)
-                    return true;
-            }
+            return webElement != null && webElement.Displayed && webElement.Enabled;
         }
 
         /// <summary>
-        /// Waits up to the given seconds, polling each second, for the element to exist; returns
-        /// null on timeout.
+        /// Waits up to the given seconds, polling each second, for the element to exist, then as
+        /// long again for it to be shown and enabled; returns null on timeout.
         /// </summary>
         private IWebElement WaitUntilAndGetElement(string xpath, int seconds = 10)
         {
@@ -61,7 +58,7 @@ namespace TorteVel.WebDriver
                 { PollingInterval = TimeSpan.FromSeconds(1) };
                 webDriverWait.IgnoreExceptionTypes(typeof(NoSuchElementException));
                 var element = webDriverWait.Until(drv => drv.FindElement(By.XPath(xpath)));
-                var defaultWaitForElement = new DefaultWait<IWebElement>(element);
+                var defaultWaitForElement = new DefaultWait<IWebElement>(element) { Timeout = TimeSpan.FromSeconds(seconds) };
                 defaultWaitForElement.IgnoreExceptionTypes(new Type[] { typeof(ElementNotInteractableException) });
                 // Second wait uses the same element and ignores not-interactable errors while
                 // checking visibility.
@@ -141,10 +138,9 @@ namespace TorteVel.WebDriver
 
         public SelectElement GetSelectElement(string xpathDropdown)
         {
-            // Waits for the element; a null result makes the SelectElement constructor throw, so
-            // the null check in SetDropdownValue is not reached for a missing dropdown.
+            // Waits for the element; a missing dropdown gives null.
             var dropdown = GetElement(xpathDropdown, true);
-            var element = new SelectElement(dropdown);
+            var element = dropdown == null ? null : new SelectElement(dropdown);
             return element;
         }
 
@@ -292,6 +288,7 @@ namespace TorteVel.WebDriver
         public void Stop()
         {
             webDriverContext.GetWebDriver.Quit();
+            WebDriverContext.Release();
         }
     }
 }

@@ -21,6 +21,12 @@ namespace TorteVel.WebDriver.Tests
             var driver = (RemoteWebDriver)WebDriverContext.Instance.GetWebDriver;
             Operations.TerminateDriver();
             Assert.Null(driver.SessionId);
+
+            // The next operations object starts a new browser, which the earlier one drives too.
+            var restarted = new WebDriverOperations(WebDriverApplication.Chrome);
+            Assert.True(restarted.NavigateToUrl(PageUrl));
+            Assert.Equal(PageUrl, Operations.GetCurrentUrl());
+            restarted.TerminateDriver();
         }
     }
 
@@ -53,6 +59,7 @@ namespace TorteVel.WebDriver.Tests
             Assert.Equal("name", operations.GetElement("//input[@id='name']").GetAttribute("id"));
             Assert.Equal("city", operations.GetElement("//input[@id='city']", true).GetAttribute("id"));
             Assert.Null(operations.GetElement("//input[@id='missing']"));
+            Assert.Null(operations.GetElement("//button[@id='hidden']", true));
             Assert.Equal("greet", operations.GetElementById("greet").GetAttribute("id"));
             Assert.Throws<NoSuchElementException>(() => operations.GetElementById("missing"));
         }
@@ -75,6 +82,7 @@ namespace TorteVel.WebDriver.Tests
             Assert.True(operations.SetDropdownValue("//select[@id='color']", "Red", false));
             Assert.Equal("red", operations.GetAttributeFromElement("//select[@id='color']", "value"));
             Assert.False(operations.SetDropdownValue("//select[@id='color']", "Blue", false));
+            Assert.False(operations.SetDropdownValue("//select[@id='missing']", "red"));
         }
 
         [Fact]
