@@ -16,18 +16,18 @@ namespace TorteVel.WebDriver
         {
             // Constructing WebDriverOptions reads settings.json, so SettingsStatic is filled
             // before any option below is built.
-            IWebDriverOptions webDriverListener = new WebDriverOptions();
+            IWebDriverOptions webDriverOptions = new WebDriverOptions();
 
             switch (webDriverApplication)
             {
                 case WebDriverApplication.Chrome:
                     {
-                        webDriver = new ChromeDriver(webDriverListener.GetChromeDriverService(), webDriverListener.GetChromeDriverOptions());
+                        webDriver = new ChromeDriver(webDriverOptions.GetChromeDriverService(), webDriverOptions.GetChromeDriverOptions());
                         break;
                     }
                 case WebDriverApplication.Edge:
                     {
-                        webDriver = new EdgeDriver(webDriverListener.GetEdgeDriverOptions());
+                        webDriver = new EdgeDriver(webDriverOptions.GetEdgeDriverOptions());
                         break;
                     }
                 default:
