@@ -25,9 +25,7 @@ namespace TorteVel.WebDriver
             if (File.Exists(settingsFilePath))
             {
                 string json = File.ReadAllText(settingsFilePath);
-                _settings = new Settings();
-                // Deserializing replaces the instance created just above; fields missing from the
-                // JSON keep their type defaults (false, null, 0).
+                // Fields missing from the JSON keep their type defaults (false, null, 0).
                 _settings = JsonConvert.DeserializeObject<Settings>(json);
                 _settings.MapToStaticClass();
             }

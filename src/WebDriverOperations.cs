@@ -73,11 +73,9 @@ namespace TorteVel.WebDriver
 
         public string getVersion()
         {
-            var rwd = (RemoteWebDriver)webDriverContext.GetWebDriver;
-            var capabilities = rwd.Capabilities;
+            var capabilities = ((RemoteWebDriver)webDriverContext.GetWebDriver).Capabilities;
             // Reads the "chrome" capability map, so this works only for sessions that report it.
-            object data = (capabilities.GetCapability("chrome") as Dictionary<string, object>)["chromedriverVersion"];
-            return data.ToString();
+            return (capabilities.GetCapability("chrome") as Dictionary<string, object>)["chromedriverVersion"].ToString();
         }
 
         public void ExecuteJavascript(string javascript)
@@ -97,12 +95,7 @@ namespace TorteVel.WebDriver
 
             try
             {
-                IAlert alert = webDriverWait.Until(ExpectedConditions.AlertIsPresent());
-
-                if (alert == null)
-                    return null;
-
-                return alert;
+                return webDriverWait.Until(ExpectedConditions.AlertIsPresent());
             }
             catch
             {
@@ -140,8 +133,7 @@ namespace TorteVel.WebDriver
         {
             // Waits for the element; a missing dropdown gives null.
             var dropdown = GetElement(xpathDropdown, true);
-            var element = dropdown == null ? null : new SelectElement(dropdown);
-            return element;
+            return dropdown == null ? null : new SelectElement(dropdown);
         }
 
         /// <summary>
